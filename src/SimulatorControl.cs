@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using torneTec.SystemDesk.Components.SimulatorControl.Exceptions;
 using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.Entities;
@@ -420,7 +419,7 @@ namespace torneTec.SystemDesk.Components.SimulatorControl
 					}
 					if (!step)
 					{
-						Task.Run(() => RunInBackground(id));
+						new Thread(() => RunInBackground(id)).Start();
 					}
 					else if (TakeStep(id))
 					{
